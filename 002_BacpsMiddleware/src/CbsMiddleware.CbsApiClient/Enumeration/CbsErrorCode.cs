@@ -1,0 +1,9 @@
+namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Enumeration
+{
+    public enum CbsErrorCode
+    {
+        CbsGenericError = 100,
+
+        InvalidResponseFormat = 40
+    }
+}
