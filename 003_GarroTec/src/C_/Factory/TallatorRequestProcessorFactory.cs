@@ -47,63 +47,64 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Factory
 
             switch (requestProcessor)
             {
-                case T24RequestProcessor.OutwardFtProcessor:
+                case T24RequestProcessor.OutwardFtRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         OutwardFtRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsInputterUserid;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsInputterPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsOutwardFtRequestProcessor(processorSettings);
-                case T24RequestProcessor.OutwwardFtEditProcessor:
+                case T24RequestProcessor.OutwardFtEditRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         OutwardFtEditRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsInputterUserid;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsInputterPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsOutwardFtEditRequestProcessor(processorSettings);
-                case T24RequestProcessor.OutwardFtValidateProcessor:
+                case T24RequestProcessor.OutwardFtValidateRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         OutwardFtValidateRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsInputterUserid;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsInputterPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsOutwardFtValidateRequestProcessor(processorSettings);
-                case T24RequestProcessor.OutwardFtDeleteProcessor:
+                case T24RequestProcessor.OutwardFtDeleteRequestProcessor:
+                case T24RequestProcessor.DeleteFtRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         OutwardFtDeleteRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsInputterUserid;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsInputterPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsDeleteFtRequestProcessor(processorSettings);
-                case T24RequestProcessor.OutwardFtAuthorizationProcessor:
+                case T24RequestProcessor.OutwardAuthorizationRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         OutwardAuthorizationRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsAuthorizerUserId;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsdAuthorizerPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsOutwardAuthorizationRequestProcessor(processorSettings);
-                case T24RequestProcessor.OutwardCollectionProcessor:
+                case T24RequestProcessor.OutwardCollectionRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         OutwardCollectionRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsInputterUserid;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsInputterPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsOutwardCollectionRequestProcessor(processorSettings);
-                case T24RequestProcessor.OutwardCollectionAuthorizationProcessor:
+                case T24RequestProcessor.OutwardCollectionAuthorizationRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         OutwardCollectionAuthoriazationRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsAuthorizerUserId;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsdAuthorizerPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsOutwardCollectionAuthorizationRequestProcessor(processorSettings);
-                case T24RequestProcessor.InwardFtProcessor:
+                case T24RequestProcessor.InwardFtRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         InwardFtRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsInputterUserid;
                     processorSettings.CbsApiPassword = _cbsIntegratorSettings.CbsInputterPassword;
                     return (ICbsRequestProcessor<TReq, TRsp>)
                         new TallatorCbsInwardFtRequestProcessor(processorSettings);
-                case T24RequestProcessor.InwardFtAuthorizationProcessor:
+                case T24RequestProcessor.InwardAuthorizationRequestProcessor:
                     processorSettings.TemplateFilepath = Path.Combine(_cbsIntegratorSettings.CbsInputStringTemplateDir,
                         InwardAuthorizationRequestTemplateFileName);
                     processorSettings.CbsApiUserId = _cbsIntegratorSettings.CbsAuthorizerUserId;

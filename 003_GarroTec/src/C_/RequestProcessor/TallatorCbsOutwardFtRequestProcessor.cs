@@ -48,7 +48,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 _requestProcessorSettings.CbsApiUserId,
                 _requestProcessorSettings.CbsApiPassword,
                 reqData.InternalBranchCode,
-                TransactionType = reqData.CbsCurrencyType == CbsCurrencyType.Taka
+                TransactionType = reqData.CbsCurrencyType == CbsCurrencyType.Local
                     ? TallatorT24TransactionType.ACOW
                     : TallatorT24TransactionType.ACFC,
                 reqData.DebitAccountNo,
@@ -62,7 +62,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 .ToWords(false).ToUpper(),
                 CommissionType = TallatorT24CommissionType(reqData.CbsClearingType, reqData.IsChargeApplicable),
                 reqData.ChequeSequence,
-                ClearingType = reqData.CbsClearingType == CbsClearingType.RvClaringType ? "RV" : "HV",
+                ClearingType = reqData.CbsClearingType == CbsClearingType.Regular ? "RV" : "HV",
                 reqData.CpsTraceId,
                 reqData.TranCode,
                 reqData.InstrumentRoutingNumber
@@ -75,7 +75,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 ApiMethod = _requestProcessorSettings.CbsMiddlewareApiMethodName,
                 ApiRefNo = _requestProcessorSettings.CbsMiddlewareApiRefNo,
                 CbsInputString = cbsInput,
-                CbsApiRequestType = TallatorCbsApiRequestType.CbsApiCall
+                CbsApiRequestType = TallatorCbsApiRequestType.FtRequest
             };
         }
 
@@ -83,7 +83,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
         {
             if (!isChargeApplicable) return string.Empty;
 
-           return (cbsClearingType == CbsClearingType.RvClaringType ? Enumeration.TallatorT24CommissionType.BACHCHGRV : Enumeration.TallatorT24CommissionType.BACHCHGHV).ToString();
+           return (cbsClearingType == CbsClearingType.Regular ? Enumeration.TallatorT24CommissionType.BACHCHGRV : Enumeration.TallatorT24CommissionType.BACHCHGHV).ToString();
         }
 
         public override CbsApiResult MapToProcessorResponseData(TallatorApiResponseData rspData)

@@ -54,7 +54,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 ApiMethod = _requestProcessorSettings.CbsMiddlewareApiMethodName,
                 ApiRefNo = _requestProcessorSettings.CbsMiddlewareApiRefNo,
                 CbsInputString = inputstring,
-                CbsApiRequestType =  TallatorCbsApiRequestType.CreditAuthorisation
+                CbsApiRequestType =  TallatorCbsApiRequestType.OutwardAuthorization
             };
         }
         public override CbsOutwardAuthorizationResponse MapToProcessorResponseData(TallatorApiResponseData rspData)

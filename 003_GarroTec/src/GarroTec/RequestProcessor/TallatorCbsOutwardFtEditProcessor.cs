@@ -44,7 +44,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 CbsApiPassword = _requestProcessorSettings.CbsApiPassword,
                 InternalBranchCode = reqData.InternalBranchCode,
                 CbsFtRef = reqData.CbsTransactionNumber,
-                CbsTrxType = reqData.CbsCurrencyType == CbsCurrencyType.Bdt ? TallatorT24TransactionType.Ac : TallatorT24TransactionType.Ft,
+                CbsTrxType = reqData.CbsCurrencyType == CbsCurrencyType.Local ? TallatorT24TransactionType.ACOW : TallatorT24TransactionType.ACFC,
                 CbsDebitActNo = reqData.DebitAccountNo,
                 CbsCreditActNo = reqData.CreditAccountNo,
                 CbsCurrencyName = reqData.CbsCurrencyName,
@@ -52,10 +52,10 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 CbsValueDate = reqData.SettlementDate.ToString("yyyyMMdd"),
                 CbsPaymentDetails = reqData.PaymentDetails,
                 CbsChargeActNo = reqData.IsChargeApplicable? reqData.CreditAccountNo: string.Empty, // credit account
-                CbsCommCode = (reqData.IsChargeApplicable? TallatorT24CommissionCode.Yes: TallatorT24CommissionCode.No).ToWords().ToUpper(),
+                CbsCommCode = (reqData.IsChargeApplicable? TallatorT24CommissionCode.Debit_Plus_Charges: TallatorT24CommissionCode.WAIVE).ToWords().ToUpper(),
                 CbsCommAmt = TallatorT24CommissionType(reqData.CbsClearingType, reqData.IsChargeApplicable),
                 ChequeSequence = reqData.ChequeSequence,
-                InstrumentType = reqData.CbsClearingType == CbsClearingType.Rtgs ? "RV" : "HV",
+                InstrumentType = reqData.CbsClearingType == CbsClearingType.Regular ? "RV" : "HV",
                 CpsTraceId = reqData.CpsTraceId,
                 TranCode = reqData.TranCode,
                 RoutingNo = reqData.InstrumentRoutingNumber
@@ -67,7 +67,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 ApiMethod = _requestProcessorSettings.CbsMiddlewareApiMethodName,
                 ApiRefNo = _requestProcessorSettings.CbsMiddlewareApiRefNo,
                 CbsInputString = inputstring,
-                CbsApiRequestType = TallatorCbsApiRequestType.FundTransfar
+                CbsApiRequestType = TallatorCbsApiRequestType.OutwardFtEditRequest
             };
         }
 
@@ -75,9 +75,9 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
         {
             if (!isChargeApplicable)
                 return string.Empty;
-            return (cbsClearingType == CbsClearingType.Rtgs
-                    ? Enumeration.TallatorT24CommissionType.Rtgs
-                    : Enumeration.TallatorT24CommissionType.Neft).ToString();
+            return (cbsClearingType == CbsClearingType.Regular
+                    ? Enumeration.TallatorT24CommissionType.BACHCHGRV
+                    : Enumeration.TallatorT24CommissionType.BACHCHGHV).ToString();
         }
         public override CbsApiResult MapToProcessorResponseData(TallatorApiResponseData rspData)
         {

@@ -1,5 +1,4 @@
 using System;
-using LorvoFen.Configuration;
 using Allavo.Bacps.CbsMiddleware.Common.Type.T24;
 
 namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Type

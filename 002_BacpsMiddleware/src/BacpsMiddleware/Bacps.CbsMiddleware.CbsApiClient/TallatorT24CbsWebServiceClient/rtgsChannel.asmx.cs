@@ -4,6 +4,7 @@ using System.CodeDom.Compiler;
 using System.Web.Services.Protocols;
 using System;
 using System.Web.Services;
+using Allavo.Bacps.CbsMiddleware.CbsApiClient.TallatorCbsWebServiceMiddlewareMock;
 
 namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.TallatorT24CbsWebServiceClient {
     

@@ -1,11 +1,9 @@
 using System;
 using System.Reflection;
 using log4net;
-using Allavo.Bacps.CbsMiddleware.CbsApiClient.Exceptions;
 using Allavo.Bacps.CbsMiddleware.CbsApiClient.Interface;
 using Allavo.Bacps.CbsMiddleware.CbsApiClient.TallatorCbsWebServiceMiddlewareMock;
 using LorvoFen.Extensions;
-using LorvoFen.Json;
 
 namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
 {

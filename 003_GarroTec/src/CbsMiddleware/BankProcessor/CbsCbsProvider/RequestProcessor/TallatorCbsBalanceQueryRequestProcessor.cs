@@ -10,11 +10,9 @@ using Allavo.Bacps.CbsMiddleware.CbsApiClient.Response.Tallator;
 using Allavo.Bacps.CbsMiddleware.Common.Dto;
 using Allavo.Bacps.CbsMiddleware.Common.Dto.Request.T24;
 using Allavo.Bacps.CbsMiddleware.Common.Dto.Response.T24;
-using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.Interface;
-using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.Tallator;
 using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.T24;
 using System.Reflection;
-using CLUtils.Extensions;
+using LorvoFen.Extensions;
 using log4net;
 
 namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
@@ -65,7 +63,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 ApiMethod = _requestProcessorSettings.CbsMiddlewareApiMethodName,
                 ApiRefNo = _requestProcessorSettings.CbsMiddlewareApiRefNo,
                 CbsInputString = request,
-                CbsApiRequestType = TallatorCbsApiRequestType.FtBbalanceQueryRequest
+                CbsApiRequestType = TallatorCbsApiRequestType.BalanceEnquiry
             };
 
 

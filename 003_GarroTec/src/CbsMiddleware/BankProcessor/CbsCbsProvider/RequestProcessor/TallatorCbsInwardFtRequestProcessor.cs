@@ -12,11 +12,9 @@ using Allavo.Bacps.CbsMiddleware.CbsApiClient.Response.Tallator;
 using Allavo.Bacps.CbsMiddleware.Common;
 using Allavo.Bacps.CbsMiddleware.Common.Dto;
 using Allavo.Bacps.CbsMiddleware.Common.Dto.Request;
-using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.Interface;
-using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.Tallator;
 using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.T24;
 using System.Reflection;
-using CLUtils.Extensions;
+using LorvoFen.Extensions;
 using log4net;
 
 namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
@@ -59,7 +57,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 ApiUserName = _requestProcessorSettings.CbsApiUserId,
                 ApiPassword = _requestProcessorSettings.CbsApiPassword,
                 BranchCode = reqData.InternalBranchCode,
-                TransactionType = reqData.CbsCurrencyType==CbsCurrencyType.FromDomesticCurrency? TallatorT24TransactionType.AC : TallatorT24TransactionType.AZ,
+                TransactionType = reqData.CbsCurrencyType==CbsCurrencyType.Local? TallatorT24TransactionType.ACIW : TallatorT24TransactionType.ACFC,
                 DebitAccountNumber = reqData.DebitAccountNo,
                 CreditAccountNumber = reqData.CreditAccountNo,
                 Currency = reqData.CbsCurrencyName,
@@ -68,9 +66,9 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
                 PaymentDetails = reqData.PaymentDetails,
                 BeneficiaryAccountNumber = reqData.CreditAccountNo,
                 Commission = TallatorT24CommissionCode.WAIVE.ToWords(),
-                CommissionType = reqData.CbsClearingType == CbsClearingType.CLG ? TallatorT24CommissionType.DEBIT : TallatorT24CommissionType.CREDIT,
+                CommissionType = reqData.CbsClearingType == CbsClearingType.Regular ? TallatorT24CommissionType.BACHCHGRV : TallatorT24CommissionType.BACHCHGHV,
                 ChequeSequence = reqData.ChequeSequence,
-                ChequeType = reqData.CbsClearingType == CbsClearingType.CLG? "RV": "HV",
+                ChequeType = reqData.CbsClearingType == CbsClearingType.Regular? "RV": "HV",
                 CpsTraceId = reqData.CpsTraceId,
                 TranCode = reqData.TranCode,
                 IssuedDate = reqData.IssueDate.ToString("yyyyMMdd"),

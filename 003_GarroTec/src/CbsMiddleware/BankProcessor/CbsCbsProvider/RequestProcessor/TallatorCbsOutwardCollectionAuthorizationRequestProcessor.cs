@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Enumeration;
-using Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Helpers;
 using Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Request;
 using Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Response;
 using Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Type;
@@ -15,12 +14,10 @@ using Allavo.Bacps.CbsMiddleware.Common.Dto;
 using Allavo.Bacps.CbsMiddleware.Common.Dto.Request;
 using Allavo.Bacps.CbsMiddleware.Common.Dto.Request.T24;
 using Allavo.Bacps.CbsMiddleware.Common.Dto.Response.T24;
-using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.Interface;
-using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.Tallator;
 using Allavo.Bacps.CbsMiddleware.Common.RequestProcessor.T24;
 using System.Reflection;
 using log4net;
-using CLUtils.Extensions;
+using LorvoFen.Extensions;
 
 namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
 {
