@@ -102,7 +102,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
             if (!rspData.ServerResultStatus.IsError)
             {
                 cbsResult.CbsTransactionNo = rspData.CbsTransactionNumber;
-                cbsResult.CbsRemarks = rspData.CbsTransactionNumber;
+                cbsResult.CbsRemarks = rspData.CbsRemark;
             }
 
             return cbsResult;

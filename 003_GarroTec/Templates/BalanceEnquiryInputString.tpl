@@ -1,0 +1,1 @@
+ENQUIRY.SELECT,,{ApiUserName}/{ApiPassword}/{BranchCode},ACCT.BAL.ENQ,ACCOUNT.NUMBER:EQ={AcctNumber}

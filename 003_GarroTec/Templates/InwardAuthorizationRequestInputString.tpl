@@ -1,0 +1,1 @@
+FUNDS.TRANSFER,BACPS.INWARD/{CbsFunctionName}/PROCESS,{ApiUserName}/{ApiPassword}/{BranchCode},{TranId}

@@ -1,0 +1,1 @@
+FUNDS.TRANSFER,BACPS.OUTWARD/{TallatorT24CbsFunctionName}/PROCESS,{CbsApiUserId}/{CbsApiPassword}/{InternalBranchCode},{CbsTransactionNumber}

@@ -1,0 +1,1 @@
+FUNDS.TRANSFER,BACPS.OUTWARD/{CbsFunctionName}/PROCESS,{ApiUserName}/{ApiPassword}/{BranchCode},{TranId}
