@@ -164,8 +164,7 @@ namespace CbsWebService
             {
                 return BalanceEnquiryHeader + ",\"NO RECORDS MATCHED FOR ACCOUNT.NUMBER " + accountNumber + "\"";
             }
-            var columns = account.Columns.Take(5)
-                .Concat(new[] { account.Columns[5], account.Balance.ToString("F2", CultureInfo.InvariantCulture) });
+            var columns = account.Columns.Take(6).Concat(new[] { account.Balance.ToString("F2", CultureInfo.InvariantCulture) });
             return BalanceEnquiryHeader + "," + string.Join("\t", columns.Select(c => "\"" + c + "\""));
         }
 
