@@ -24,7 +24,7 @@ namespace Example
             var provider = IntegratorFactory.CreateCbsCommunicator(new TallatorCbsIntegratorSettings
             {
                 WebServiceUrl = args.Length > 0 ? args[0] : "http://localhost:13130/",
-                ApiRequestTimeout = 1,
+                ApiRequestTimeout = 60,
                 CbsInputStringTemplateDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates"),
                 CbsInputterUserid = "INPUTTER1",
                 CbsInputterPassword = "Input#1",

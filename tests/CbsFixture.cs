@@ -48,7 +48,7 @@ namespace CbsMiddleware.Tests
             return new TallatorCbsIntegratorSettings
             {
                 WebServiceUrl = Url,
-                ApiRequestTimeout = 1,
+                ApiRequestTimeout = 5,
                 CbsInputStringTemplateDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates"),
                 CbsInputterUserid = "INPUTTER1",
                 CbsInputterPassword = "Input#1",

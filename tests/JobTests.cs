@@ -153,6 +153,17 @@ namespace CbsMiddleware.Tests
                 decimal.Parse(after.AccountBalance, CultureInfo.InvariantCulture));
         }
 
+        [Fact]
+        public void BalanceEnquiryReadsARowWithAnEmptyColumn()
+        {
+            var result = _cbs.Process<TallatorBalanceEnquiryRequest, T24CbsBalanceEnquiryResponse>(
+                T24RequestProcessor.BalanceQueryProcessor, new TallatorBalanceEnquiryRequest { AccountNumber = "1011000099999", InternalBranchCode = "BD0010001" });
+
+            Assert.False(result.CbsResponseBase.IsError, result.CbsResponseBase.ErrorMessage);
+            Assert.Equal("Nabila Crafts", result.AccountHolderName);
+            Assert.Equal("1500.00", result.AccountBalance);
+        }
+
         private class OtherCbsSettings : T24CbsIntegratorSettings
         {
             public override string CbsProviderName { get { return "Other"; } }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Web.Services.Protocols;
 using Allavo.Bacps.CbsMiddleware.CbsApiClient.Enumeration;
@@ -27,7 +28,7 @@ namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
 
                 var respToken = respString.Substring((respString.IndexOf(",", respString.IndexOf(",")+1))+1);
                
-                var regex = new Regex("\"([^\"]+)\"");
+                var regex = new Regex("\"([^\"]*)\"");
                 var match = regex.Match(respToken);
                 var custAccInfo = new List<string>();
                 
@@ -57,7 +58,7 @@ namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
                     tallatorBalanceQueryResponse.ServerResultStatus.ErrorMessage = respString;
                 }
             }
-            catch (TimeoutException te)
+            catch (WebException te) when (te.Status == WebExceptionStatus.Timeout)
             {
                 tallatorBalanceQueryResponse.ServerResultStatus.IsError = true;
                 tallatorBalanceQueryResponse.ServerResultStatus.ErrorCode = ApiHelperErrorCode.HttpConnectionTimeOut.ToValueString();
@@ -148,7 +149,7 @@ namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
                     tallatorApiResponseData.ServerResultStatus.ErrorMessage = respString;
                 }
             }
-            catch (TimeoutException te)
+            catch (WebException te) when (te.Status == WebExceptionStatus.Timeout)
             {
                 tallatorApiResponseData.ServerResultStatus.IsError = true;
                 tallatorApiResponseData.ServerResultStatus.ErrorCode = ApiHelperErrorCode.HttpConnectionTimeOut.ToValueString();

@@ -39,8 +39,8 @@ namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
 		/// <param name="userName"></param>
 		/// <param name="password"></param>
 		/// <param name="url"></param>
-		/// <param name="apiTimeOutInMinute"></param>
-		public static void Init(string userName, string password, string url, int apiTimeOutInMinute = 2)
+		/// <param name="apiTimeOutInSec"></param>
+		public static void Init(string userName, string password, string url, int apiTimeOutInSec = 120)
 		{
 			if (!IsInitialized)
 			{
@@ -48,7 +48,7 @@ namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
 				_apiPassword = password;
 				_url = url;
 
-				_apiTimeOut = apiTimeOutInMinute * 1000 * 60;
+				_apiTimeOut = apiTimeOutInSec * 1000;
 
 				IsInitialized = true;
 
