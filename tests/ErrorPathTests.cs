@@ -61,7 +61,7 @@ namespace CbsMiddleware.Tests
             Assert.Contains("Method not served: UNSERVED", result.CbsResponseBase.ErrorMessage);
         }
 
-        private class UnansweredTransactionClient : TallatorCbsMiddlerWebServiceTransactionClient
+        private class UnansweredTransactionClient : TallatorCbsMiddlewareWebServiceTransactionClient
         {
             public UnansweredTransactionClient(string url)
             {
@@ -69,7 +69,7 @@ namespace CbsMiddleware.Tests
             }
         }
 
-        private class UnansweredBalanceQueryClient : TallatorCbsMiddlerWebServiceBalanceQueryClient
+        private class UnansweredBalanceQueryClient : TallatorCbsMiddlewareWebServiceBalanceQueryClient
         {
             public UnansweredBalanceQueryClient(string url)
             {

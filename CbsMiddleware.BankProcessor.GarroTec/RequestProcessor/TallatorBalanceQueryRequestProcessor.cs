@@ -44,7 +44,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
         {
             TallatorWebClientBase<TallatorApiRequestParam, TallatorBalanceQueryResponse>.Init(_requestProcessorSettings.CbsMiddlewareApiUserId, _requestProcessorSettings.CbsMiddlewareApiPassword,
                           _requestProcessorSettings.CbsApiUrl, _requestProcessorSettings.ApiTimeoutInSec);
-            return new TallatorCbsMiddlerWebServiceBalanceQueryClient();
+            return new TallatorCbsMiddlewareWebServiceBalanceQueryClient();
         }
 
         public override TallatorApiRequestParam MapToApiCallerRequst(TallatorBalanceEnquiryRequest reqData)

@@ -48,7 +48,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
         {
             TallatorWebClientBase<TallatorApiRequestParam, TallatorApiResponseData>.Init(_requestProcessorSettings.CbsMiddlewareApiUserId, _requestProcessorSettings.CbsMiddlewareApiPassword,
                           _requestProcessorSettings.CbsApiUrl, _requestProcessorSettings.ApiTimeoutInSec);
-            return new TallatorCbsMiddlerWebServiceTransactionClient();
+            return new TallatorCbsMiddlewareWebServiceTransactionClient();
         }
 
         public override TallatorApiRequestParam MapToApiCallerRequst(CbsAuthorizationRequestParam reqData)

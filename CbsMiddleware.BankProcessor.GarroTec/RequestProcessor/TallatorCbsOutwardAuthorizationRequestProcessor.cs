@@ -32,7 +32,7 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.RequestProcessor
         public override ICbsApiCaller<TallatorApiRequestParam, TallatorApiResponseData> GetCbsApiCaller()
         {
             TallatorWebClientBase<TallatorApiRequestParam, TallatorApiResponseData>.Init(_requestProcessorSettings.CbsMiddlewareApiUserId, _requestProcessorSettings.CbsMiddlewareApiPassword, _requestProcessorSettings.CbsApiUrl, _requestProcessorSettings.ApiTimeoutInSec);
-            return new TallatorCbsMiddlerWebServiceTransactionClient();
+            return new TallatorCbsMiddlewareWebServiceTransactionClient();
         }
 
         public override TallatorApiRequestParam MapToApiCallerRequst(CbsAuthorizationRequestParam reqData)

@@ -11,7 +11,7 @@ using LorvoFen.Extensions;
 
 namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
 {
-    public class TallatorCbsMiddlerWebServiceBalanceQueryClient: TallatorWebClientBase<TallatorApiRequestParam, TallatorBalanceQueryResponse>
+    public class TallatorCbsMiddlewareWebServiceBalanceQueryClient: TallatorWebClientBase<TallatorApiRequestParam, TallatorBalanceQueryResponse>
     {
         public override TallatorBalanceQueryResponse ExecuteCbsService(TallatorApiRequestParam cbsRequestParam)
         {
@@ -86,7 +86,7 @@ namespace Allavo.Bacps.CbsMiddleware.CbsApiClient.Client.Tallator
         }
     }
 
-    public class TallatorCbsMiddlerWebServiceTransactionClient : TallatorWebClientBase<TallatorApiRequestParam, TallatorApiResponseData>
+    public class TallatorCbsMiddlewareWebServiceTransactionClient : TallatorWebClientBase<TallatorApiRequestParam, TallatorApiResponseData>
     {
         public override TallatorApiResponseData ExecuteCbsService(TallatorApiRequestParam cbsRequestParam)
         {
