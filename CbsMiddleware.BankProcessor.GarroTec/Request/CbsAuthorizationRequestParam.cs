@@ -1,4 +1,3 @@
-using Allavo.Bacps.CbsMiddleware.Common;
 using Allavo.Bacps.CbsMiddleware.Common.Dto.Request.T24;
 
 namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Request
@@ -6,9 +5,6 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Request
     public class CbsAuthorizationRequestParam : T24AuthoriaztionRequest
     {
         public string InternalBranchCode { get; set; }
-        public CbsAuthorizationRequestParam()
-        {
-        }
     }
 
     

@@ -5,9 +5,6 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Request
     public class CbsCollectionRequestParam : T24CbsOutwardCollectionRequest
     {
         public string InternalBranchCode { get; set; }
-        public CbsCollectionRequestParam()
-        {
-        }
     }
 
 }

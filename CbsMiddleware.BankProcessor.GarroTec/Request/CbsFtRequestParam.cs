@@ -11,8 +11,5 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Request
         public string InternalBranchCode { get; set; }
         public string PaymentDetails { get; set; }
         public string CbsTransactionNumber { get; set; }
-        public CbsFtRequestParam()
-        {
-        }
     }
 }

@@ -5,8 +5,5 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Request
     public class TallatorBalanceEnquiryRequest : T24BalanceEnquiryRequest
     {
         public string InternalBranchCode { get; set; }
-        public TallatorBalanceEnquiryRequest()
-        {
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using Allavo.Bacps.CbsMiddleware.Common.Type.T24;
 
 namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Type
@@ -17,8 +16,5 @@ namespace Allavo.Bacps.CbsMiddleware.BankProcessor.GarroTec.Type
         public string CbsMiddlewareApiMethodName;
 
         public override string CbsProviderName { get { return "LannorenT24CbsProvider"; } }
-        public TallatorCbsIntegratorSettings()
-        {
-        }
     }
 }
